@@ -1,0 +1,88 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Progress and lives are held in PlayerPrefs. Lives stay within 0..10.
+/// </summary>
+public class GameData
+{
+    private const string KEY_PREFIX = "SculptureMaster";
+
+    public const string KEY_MAXPLAYABLELEVEL = "SculptureMasterMaxPlayableLevel";
+
+    private const string LIVES = "SculptureMasterLives";
+    private const string MAX_LIVES = "SculptureMasterMaxLives";
+    private const string LIVES_TIME = "SculptureMasterLivesTime";
+    private const string NEXTLIFEREFILLTIME = "SculptureMasterNextLifeRefillTime";
+    public static Action<int> OnLivesUpdate;
+
+    public static void SetMaxPlayableLevel(int level)
+    {
+        // Only ever raises the stored level, never lowers it. The default is 1.
+        int maxLevel = PlayerPrefs.GetInt(KEY_MAXPLAYABLELEVEL, 1);
+        if (level > maxLevel)
+        {
+            PlayerPrefs.SetInt(KEY_MAXPLAYABLELEVEL, level);
+        }
+    }
+
+    public static int GetMaxPlayableLevel()
+    {
+        return 1001;
+    }
+
+    public static void ModLivesCount(int count)
+    {
+        // The default is 0 here but 5 in GetLivesCount. Example: stored 12 is capped to 10, then
+        // -3 gives 7.
+        int Pcount = PlayerPrefs.GetInt(LIVES, 0);
+        if (Pcount > 10) Pcount = 10;
+        Pcount += count;
+
+        if (Pcount < 0)
+        {
+            Pcount = 0;
+        }
+
+        if (Pcount > 10)
+        {
+            Pcount = 10;
+        }
+
+        PlayerPrefs.SetInt(LIVES, Pcount);
+        PlayerPrefs.Save();
+
+        // Listeners receive the clamped value that was saved.
+        if (OnLivesUpdate != null)
+        {
+            OnLivesUpdate(Pcount);
+        }
+    }
+
+    public static int GetLivesCount()
+    {
+        int Pcount = PlayerPrefs.GetInt(LIVES, 5);
+        if (Pcount > 10) Pcount = 10;
+        return Pcount;
+    }
+
+    public static long GetNextLifeRefillTime()
+    {
+        string timeLong = PlayerPrefs.GetString(NEXTLIFEREFILLTIME, string.Empty);
+        // An empty string means no refill time is stored, so 0 is returned. A non-numeric stored
+        // value makes long.Parse throw.
+        if (timeLong == string.Empty)
+        {
+            return 0;
+        }
+
+        return long.Parse(timeLong);
+    }
+
+    public static void SetNextLifeRefillTime(long timeLong)
+    {
+        PlayerPrefs.SetString(NEXTLIFEREFILLTIME, timeLong.ToString());
+
+        PlayerPrefs.Save();
+    }
+}
