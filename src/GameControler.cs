@@ -254,8 +254,18 @@ public class GameControler : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// 显示当前区域提示: each box from the area's second point on pulses its highlight, turned the way
+    /// the carver comes to it, the first wait growing along the path.
+    /// </summary>
     void ShowCurrentAreaTip()
     {
+        List<CarverBoxInfo> areaBoxList = allCarverBoxDic[currentCarverArea];
+        for (int i = 1; i < areaBoxList.Count; i++)
+        {
+            CommonCube.TipIconDir iconDir = GetTipIconDirByToPoint(UT_Helper.ParseStringToVector3(areaBoxList[i - 1].position), UT_Helper.ParseStringToVector3(areaBoxList[i].position));
+            allCommonCubeBox[currentCarverArea + "+" + areaBoxList[i].carverIndex].SetHightLightInfo(i * CommonCube.HIGHTLIGHT_ENTER_TIME, 5, iconDir);
+        }
     }
 
     /// <summary>

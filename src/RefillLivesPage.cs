@@ -90,6 +90,8 @@ public class RefillLivesPage : MonoBehaviour {
     void OnClickWatchVideo() {
 
         Debug.Log ("点击看视频");
+
+        GameData.ModLivesCount (GameConst.WatchVideoGetLives);
     }
 
     /// <summary>
