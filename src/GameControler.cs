@@ -682,6 +682,8 @@ public class GameControler : MonoBehaviour
         carverGoPrefab = Instantiate(carverGoPrefab, tranCarverContent);
         // The carver spawns on point 0 of area 1; a level with no area 1 makes this indexer throw.
         carverGoPrefab.transform.localPosition = UT_Helper.ParseStringToVector3(allCarverBoxDic[currentCarverArea][currentCarverIndex].position);
+        // The spawn point is the first point reached, so the first carve keeps it as beforePosition.
+        currentEndPosition = carverGoPrefab.transform.localPosition;
         carver = carverGoPrefab.GetComponent<Carver>();
         carverCollider = carverGoPrefab.GetComponent<BoxCollider>();
         carverCollider.enabled = false;
