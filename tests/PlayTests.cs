@@ -25,7 +25,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Do("click TapArea\npress GameArea");
-        Run(0.2f);
+        Assert.Contains("AudioSource plays knock", Output(() => Run(0.2f)));
         Assert.Equal("9/10", TextOf("LivesText"));
         Assert.Null(Find("NewTips(Clone)"));
         Assert.Null(Find("Box1_1"));
