@@ -150,7 +150,7 @@ public class CommonRoadblock : MonoBehaviour
     /// </summary>
     public void KillAni(bool complete)
     {
-        currentTweeer.Kill(complete);
+        currentTweeer.OnComplete(null).Kill(complete);
     }
 
     private void Update()

@@ -460,6 +460,7 @@ public class GameControler : MonoBehaviour
         if (levelDataInfo == null)
         {
             Debug.Log("关卡数据加载失败");
+            currentCarverState = CarverState.None;
             return;
         }
 
@@ -562,7 +563,7 @@ public class GameControler : MonoBehaviour
         }
         allCommonCubeBox.Clear();
         //从第二个区域开始生成
-        for (int i = 1; i < allCarverBoxDic.Count; i++)
+        for (int i = 1; allCarverBoxDic.ContainsKey(i); i++)
         {
             for (int j = 0; j < allCarverBoxDic[i].Count; j++)
             {

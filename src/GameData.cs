@@ -33,9 +33,8 @@ public class GameData
 
     public static void ModLivesCount(int count)
     {
-        // The default is 0 here but 5 in GetLivesCount. Example: stored 12 is capped to 10, then
-        // -3 gives 7.
-        int Pcount = PlayerPrefs.GetInt(LIVES, 0);
+        // The default is 5, as in GetLivesCount. Example: stored 12 is capped to 10, then -3 gives 7.
+        int Pcount = PlayerPrefs.GetInt(LIVES, 5);
         if (Pcount > 10) Pcount = 10;
         Pcount += count;
 

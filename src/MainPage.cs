@@ -139,6 +139,11 @@ public class MainPage : MonoBehaviour
         sliderLives.value = ((float)GameData.GetLivesCount()) / Singleton<LivesSystem>.Instance.MaxLives;
     }
 
+    void OnDestroy() {
+
+        GameData.OnLivesUpdate -= OnLivesUpdate;
+    }
+
     /// <summary>
     /// 处理点击的事件
     /// </summary>

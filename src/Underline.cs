@@ -35,6 +35,8 @@ public class Underline : MonoBehaviour
 
         // 复制一个text 
         Text mytext = GameObject.Instantiate(text);
+        // The copy must not carry this component, or it would underline itself again.
+        DestroyImmediate(mytext.GetComponent<Underline>());
         // 命名
         mytext.name = "Underline";
         // With stretched anchors and zero offsets below, the copy exactly covers the original

@@ -22,7 +22,6 @@ public abstract class GameTest
     protected static void Restart()
     {
         Engine.Reset();
-        GameData.OnLivesUpdate = null;
         Boot();
     }
     protected static void Run(float seconds) => Host.Run(seconds, false);

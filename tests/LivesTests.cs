@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,6 +39,7 @@ public class LivesTests : GameTest
         Restart();
         Assert.Matches("^00:4[45]$", TextOf("LivesText"));
         Assert.Equal(0f, Find("LivesSlider").GetComponent<Slider>().value);
+        Assert.Single(Regex.Matches(Output(() => GameData.ModLivesCount(1)), "/10"));
     }
 
     [Fact]
@@ -88,13 +90,13 @@ public class LivesTests : GameTest
     }
 
     [Fact]
-    public void StoredLivesHaveTwoDefaultsAndStayWithinZeroToTen()
+    public void StoredLivesDefaultToFiveAndStayWithinZeroToTen()
     {
         Assert.Equal(5, GameData.GetLivesCount());
         int told = -1;
         GameData.OnLivesUpdate += count => told = count;
-        GameData.ModLivesCount(0);
-        Assert.Equal(0, GameData.GetLivesCount());
+        GameData.ModLivesCount(-1);
+        Assert.Equal(4, GameData.GetLivesCount());
         PlayerPrefs.SetInt(LivesKey, 12);
         Assert.Equal(10, GameData.GetLivesCount());
         GameData.ModLivesCount(-3);

@@ -36,6 +36,9 @@ public class PartsTests : GameTest
         RectTransform line = (RectTransform)label.transform.GetChild(0);
         Assert.Equal("Underline", line.name);
         Assert.Equal("_____", line.GetComponent<Text>().text);
+        Run(0.1f);
+        Assert.Equal(1, label.transform.childCount);
+        Assert.Equal(0, line.childCount);
         Assert.Equal(Vector2.zero, line.anchorMin);
         Assert.Equal(Vector2.one, line.anchorMax);
         Assert.Contains("onClick", Output(() => label.GetComponent<Button>().OnPointerClick(null)));

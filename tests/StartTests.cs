@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,5 +37,16 @@ public class StartTests : GameTest
         Run(0.5f);
         Assert.NotEqual(slider, roadblocks.GetChild(1).localPosition);
         Assert.NotEqual(spinner, roadblocks.GetChild(0).localRotation.eulerAngles.z);
+    }
+
+    [Fact]
+    public void LevelWithoutAreaZeroBuildsItsLastArea()
+    {
+        string levels = Path.Combine(AppContext.BaseDirectory, "Resources", "LevelData");
+        File.WriteAllLines(Path.Combine(levels, "Level100.json"), File.ReadAllLines(Path.Combine(levels, "Level1.json")).Where(line => !line.Contains("Box0_1")));
+        PlayerPrefs.SetInt("CurrentLevelID", 100);
+        Boot();
+        File.Delete(Path.Combine(levels, "Level100.json"));
+        Assert.NotNull(Find("Box2_1"));
     }
 }
