@@ -35,7 +35,7 @@ public class GameData
     {
         // The default is 5, as in GetLivesCount. Example: stored 12 is capped to 10, then -3 gives 7.
         int Pcount = PlayerPrefs.GetInt(LIVES, 5);
-        if (Pcount > 10) Pcount = 10;
+        if (Pcount > GameConst.MaxLifeCount) Pcount = GameConst.MaxLifeCount;
         Pcount += count;
 
         if (Pcount < 0)
@@ -43,9 +43,9 @@ public class GameData
             Pcount = 0;
         }
 
-        if (Pcount > 10)
+        if (Pcount > GameConst.MaxLifeCount)
         {
-            Pcount = 10;
+            Pcount = GameConst.MaxLifeCount;
         }
 
         PlayerPrefs.SetInt(LIVES, Pcount);
@@ -61,7 +61,7 @@ public class GameData
     public static int GetLivesCount()
     {
         int Pcount = PlayerPrefs.GetInt(LIVES, 5);
-        if (Pcount > 10) Pcount = 10;
+        if (Pcount > GameConst.MaxLifeCount) Pcount = GameConst.MaxLifeCount;
         return Pcount;
     }
 
