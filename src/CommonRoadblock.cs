@@ -24,7 +24,7 @@ public class CommonRoadblock : MonoBehaviour
 
     private void Start()
     {
-        // startTime is recorded here but not read by the code shown.
+        // startTime is recorded here but never read.
         startTime = Time.realtimeSinceStartup;
         switch (blockType)
         {
