@@ -124,7 +124,7 @@ public class CommonCube : MonoBehaviour
         transform.GetComponent<Renderer>().materials = materials;
         // _wanchengdu is swept from -5 to 5 over 1.2 s; the sweep material stays on the renderer
         // afterwards.
-        Tweener tweener = DOTween.To(P =>
+        DOTween.To(P =>
          {
              materialParticles.SetFloat("_wanchengdu", P);
          }

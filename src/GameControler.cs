@@ -391,7 +391,7 @@ public class GameControler : MonoBehaviour
 
                             // Bob the win model up and down forever. The Yoyo loop with -1 never
                             // completes, so it keeps running until the object is destroyed.
-                            tranSecretWin.DOLocalMoveY(1.5f, 1.8f).SetLoops(-1, LoopType.Yoyo); ;
+                            tranSecretWin.DOLocalMoveY(1.5f, 1.8f).SetLoops(-1, LoopType.Yoyo);
                             var material = tranSecretWin.GetComponent<Renderer>().material;
                             //材质球特效
                             var rendererN = tranSecretWin.GetComponent<Renderer>();
@@ -406,7 +406,7 @@ public class GameControler : MonoBehaviour
                             // Sweeps the shader property from -5 to 5 over 1.8 s, matching one bob
                             // leg. The tween runs once and acts on the shared material asset
                             // loaded from Resources.
-                            var sweepTween = DOTween.To((P) => { materialParticles.SetFloat("_wanchengdu",P); },-5,5,1.8f);
+                            DOTween.To((P) => { materialParticles.SetFloat("_wanchengdu",P); },-5,5,1.8f);
                         });
                     });
                     GameObject boomEffect = Resources.Load<GameObject>("Prefab/Particles/lahua/Confetti_02");
