@@ -180,10 +180,10 @@ public class MainPage : MonoBehaviour
                 Debug.Log("弹出广告恢复生命界面");
                 GameObject goRefillLivesPage = Resources.Load<GameObject>("Prefab/UI/RefillLivesPage");
 
-                GameObject hallPanel = Instantiate(goRefillLivesPage, ClientApp.instance.uiRoot);
-                hallPanel.transform.localPosition = Vector3.zero;
-                hallPanel.transform.localRotation = Quaternion.Euler(Vector3.zero);
-                hallPanel.transform.localScale = Vector3.one;
+                GameObject refillLivesPanel = Instantiate(goRefillLivesPage, ClientApp.instance.uiRoot);
+                refillLivesPanel.transform.localPosition = Vector3.zero;
+                refillLivesPanel.transform.localRotation = Quaternion.Euler(Vector3.zero);
+                refillLivesPanel.transform.localScale = Vector3.one;
             }
         }
     }

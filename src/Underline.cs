@@ -58,9 +58,9 @@ public class Underline : MonoBehaviour
         float miniWidth = mytext.preferredWidth;
         float originWidth = text.preferredWidth;
         // 目的是要算出有多少个字符'_'才能达到将整个文本原先需要占用的空间给填满
-        int mes = (int)Mathf.Round(originWidth / miniWidth);
+        int underscoreCount = (int)Mathf.Round(originWidth / miniWidth);
         // 由于已经有一个'_'了所以从1开始
-        for (int i = 1; i < mes; i++)
+        for (int i = 1; i < underscoreCount; i++)
         {
             mytext.text += "_";
         }
