@@ -33,9 +33,9 @@ public class GameData
 
     public static void ModLivesCount(int count)
     {
-        // The default is 5, as in GetLivesCount. Example: stored 12 is capped to 10, then -3 gives 7.
-        int Pcount = PlayerPrefs.GetInt(LIVES, 5);
-        if (Pcount > GameConst.MaxLifeCount) Pcount = GameConst.MaxLifeCount;
+        // Starts from GetLivesCount, with its default of 5 and its cap. Example: stored 12 is read as
+        // 10, then -3 gives 7.
+        int Pcount = GetLivesCount();
         Pcount += count;
 
         if (Pcount < 0)
